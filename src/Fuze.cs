@@ -1,6 +1,4 @@
 using LumiSoft.Net.IMAP;
-using LumiSoft.Net.POP3;
-using LumiSoft.Net.POP3.Client;
 using System;
 using System.Collections;
 using System.IO;

@@ -476,7 +476,7 @@ namespace ORIS2 {
                 winTwitter.Show();
                 // The login window is modeless, and this handler only relabels the button. Saving
                 // the token is left to TwitterAccount.
-                winTwitter.twitterConnected += new TwitterConnectedHandler(_TwitterAccount_twitterConnected);
+                winTwitter.twitterConnected += new TwitterAccount.TwitterConnectedHandler(_TwitterAccount_twitterConnected);
             }
 
         }
