@@ -1,0 +1,66 @@
+using System;
+using Xunit;
+
+namespace ORIS2.Tests
+{
+    public class EmailTests : IClassFixture<ImapServer>
+    {
+        private readonly ImapServer server;
+
+        public EmailTests(ImapServer server)
+        {
+            this.server = server;
+        }
+
+        private static string[] CheckMail(string password)
+        {
+            TestSupport.Store(ds =>
+            {
+                ds.email_service = EmailService.Aol;
+                ds.email_username = "me@example.com";
+                ds.email_password = password;
+            });
+            return TestSupport.Output(() => new EmailClass().Login())
+                .Split(new[] { Environment.NewLine }, StringSplitOptions.RemoveEmptyEntries);
+        }
+
+        [Fact]
+        public void UnseenMessagesAreReadOutNewestFirst()
+        {
+            server.Fill("Alice Example <alice@example.com>", "First", "Bob <bob@example.com>", "Second");
+
+            Assert.Equal(new[]
+            {
+                "You have 2 new emails",
+                "Message 1 From bob@example.com Second",
+                "Message 2 From alice@example.com First"
+            }, CheckMail(ImapServer.Password));
+        }
+
+        [Fact]
+        public void NoUnseenMessageIsSpokenAndNotified()
+        {
+            server.Fill();
+            string notified = null;
+            EmailClass.emailNotifyHandler notify = text => notified = text;
+            EmailClass.emailNotify += notify;
+            try
+            {
+                Assert.Equal(new[] { "You have no new emails" }, CheckMail(ImapServer.Password));
+                Assert.Equal("You have no new emails", notified);
+            }
+            finally
+            {
+                EmailClass.emailNotify -= notify;
+            }
+        }
+
+        [Fact]
+        public void WrongPasswordSpeaksNothing()
+        {
+            server.Fill("Alice Example <alice@example.com>", "First");
+
+            Assert.Empty(CheckMail("wrong"));
+        }
+    }
+}
