@@ -35,6 +35,7 @@ namespace ORIS2 {
         #region Methods
         public MainWindow() {
             InitializeComponent();
+            winAlarm.newAlarmData += new winAlarm.newAlarmDataHandler(winAlarm_newAlarmData);
         }
 
         private void winMain_Loaded(object sender, RoutedEventArgs e) {
@@ -68,8 +69,6 @@ namespace ORIS2 {
             EmailPassword.updatePasswordBox += new EmailPassword.updatePasswordBoxHandler(EmailPassword_updatePasswordBox);
 
             //#########################################################
-
-            winAlarm.newAlarmData += new winAlarm.newAlarmDataHandler(winAlarm_newAlarmData);
         }
 
         /// <summary>

@@ -187,7 +187,7 @@ namespace ORIS2
         {
             string[] defaultCommands = { "Update Twitter Status.", "Send Direct Message.", "Get Last User Status.", "Get The Weather.", "Get Tomorrow's Weather.", "Get The Time.",
                     "Get The Date.", "Secure Workstation.", "Sleep Workstation.", "Sleep Monitor.", "Get Battery Status.", "Get New Email.", "What Is My Name?"
-                                                                   , "Show Command Center", "Web Search", "Video Search", "Item Search", "Play Music", "Pause Music"};
+                                                                   , "Show Command Center", "Web Search", "Video Search", "Item Search", "Play Music", "Pause Music", "Create Alarm"};
 
             return defaultCommands;
         }

@@ -500,9 +500,7 @@ namespace ORIS2
             {
                 Request r = d.request;
                 CurrentCondition c = d.current_condition;
-                // Integer arithmetic truncates before the result is widened to double. For
-                // example, 21 °C gives 21*9 = 189, then 189/5 = 37, then 37+32 = 69, not 69.8.
-                CurrentTempF = (c.TemperatureC * 9 / 5) + 32;
+                CurrentTempF = (c.TemperatureC * 9.0 / 5) + 32;
                 CurrentTempC = c.TemperatureC;
                 CurrentWeatherDescription = c.WeatherDescription;
                 CurrentHumidityInPercentage = c.HumidityInPercentage.ToString();
