@@ -9,7 +9,6 @@ using LumiSoft.Net.Mail;
 using MailKit;
 using MailKit.Net.Imap;
 using MailKit.Security;
-using MimeKit;
 
 namespace LumiSoft.Net.IMAP.Client
 {
