@@ -378,6 +378,7 @@ namespace ORIS2
                     m_pImap.Login(username, password);
 
                     m_pImap.SelectFolder("Inbox");
+                    MessageCount = m_pImap.SelectedFolder.MessagesCount;
                     int[] newMessage = m_pImap.Search(false, "", "NOT SEEN");
 
                     // Throws IndexOutOfRangeException on an empty result, and the catch below

@@ -1,4 +1,6 @@
 using System;
+using System.Reflection;
+using System.Threading;
 using Xunit;
 
 namespace ORIS2.Tests
@@ -52,6 +54,51 @@ namespace ORIS2.Tests
             finally
             {
                 EmailClass.emailNotify -= notify;
+            }
+        }
+
+        [Fact]
+        public void AutomaticCheckingAnnouncesAMessageThatArrivesLater()
+        {
+            server.Fill();
+            TestSupport.Store(ds =>
+            {
+                ds.email_service = EmailService.Aol;
+                ds.email_username = "me@example.com";
+                ds.email_password = ImapServer.Password;
+                ds.email_autoUpdate = true;
+            });
+            System.Timers.Timer timer = (System.Timers.Timer)typeof(EmailClass)
+                .GetField("_timer", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            ManualResetEvent arrived = new ManualResetEvent(false);
+            string notified = null;
+            EmailClass.emailNotifyHandler notify = text =>
+            {
+                if (text.StartsWith("New Message"))
+                {
+                    notified = text;
+                    arrived.Set();
+                }
+            };
+            EmailClass.emailNotify += notify;
+            try
+            {
+                string spoken = TestSupport.Output(() =>
+                {
+                    new EmailClass().Login();
+                    server.Fill("Gus Hall <gus@example.com>", "New build");
+                    arrived.WaitOne(20000);
+                });
+
+                Assert.Equal("New Message from gus@example.com. New build", notified);
+                Assert.Contains("You have 1 new emails", spoken);
+            }
+            finally
+            {
+                EmailClass.emailNotify -= notify;
+                // The poll restarts the timer as it ends; stop it after that.
+                SpinWait.SpinUntil(() => timer.Enabled, 5000);
+                timer.Stop();
             }
         }
 

@@ -66,9 +66,13 @@ namespace ORIS2.Tests
                     File.Delete(file);
             for (int i = 0; i < fromAndSubject.Length; i += 2)
             {
-                File.WriteAllText(Path.Combine(maildir, "new", (1700000000 + i) + ".M" + i + ".test"),
+                // A new name each time, since dovecot keeps what it read under a name; written in
+                // tmp and moved, as the polling check may read the folder meanwhile.
+                string name = (1700000000 + i) + ".M" + i + "." + Guid.NewGuid().ToString("N");
+                File.WriteAllText(Path.Combine(maildir, "tmp", name),
                     "From: " + fromAndSubject[i] + "\r\nTo: me@example.com\r\nSubject: " + fromAndSubject[i + 1] +
                     "\r\nDate: Mon, 14 Dec 2026 10:00:00 +0000\r\n\r\nHello.\r\n");
+                File.Move(Path.Combine(maildir, "tmp", name), Path.Combine(maildir, "new", name));
             }
         }
 
