@@ -69,11 +69,11 @@ namespace ORIS2
                             break;
                     }
                 }
-                else
+                else if (data.Contains(":"))
                 {
                     // Device codes have the form "<unit>:<state>" with unit 1 to 16. X10command
                     // takes a zero-based device index and sends index + 1, so "5:1" switches unit
-                    // 5 on. A state other than ":0" or ":1" does nothing.
+                    // 5 on. A state other than ":0" or ":1", or a value with no colon, does nothing.
                     int ii = data.IndexOf(":");
                     switch (data.Substring(ii))
                     {

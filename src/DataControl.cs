@@ -28,11 +28,13 @@ namespace ORIS2
                 System.IO.Directory.CreateDirectory(System.IO.Path.Combine(Environment.GetFolderPath(System.Environment.SpecialFolder.ApplicationData), "ELNETIA/ORIS2/"));
             }
             // FileMode.Create truncates the existing file, so a failed Serialize leaves it
-            // partial. There is no retry, unlike the read path.
-            Stream stream = File.Open(loc + "Data.oris", FileMode.Create);
-            BinaryFormatter bf = new BinaryFormatter();
-            bf.Serialize(stream, _DataStorage);
-            stream.Close();
+            // partial, though the file is closed either way. There is no retry, unlike the read
+            // path.
+            using (Stream stream = File.Open(loc + "Data.oris", FileMode.Create))
+            {
+                BinaryFormatter bf = new BinaryFormatter();
+                bf.Serialize(stream, _DataStorage);
+            }
         }
 
         public DataStorage LoadData()
@@ -48,18 +50,19 @@ namespace ORIS2
             }
             DataStorage ds = null;
             // Up to four tries, 500 ms apart, ride out another reader or writer holding the file.
-            // The stream is not closed when Deserialize throws.
+            // The stream is closed even when Deserialize throws.
             for (int i = 0; i < 4; i++)
             {
                 try
                 {
-                    Stream stream = File.Open(loc + "Data.oris", FileMode.Open);
-                    BinaryFormatter bf = new BinaryFormatter();
-                    // The binder limits what the file may instantiate to the types the storage
-                    // object uses.
-                    bf.Binder = new DataStorageBinder();
-                    ds = (DataStorage)bf.Deserialize(stream);
-                    stream.Close();
+                    using (Stream stream = File.Open(loc + "Data.oris", FileMode.Open))
+                    {
+                        BinaryFormatter bf = new BinaryFormatter();
+                        // The binder limits what the file may instantiate to the types the storage
+                        // object uses.
+                        bf.Binder = new DataStorageBinder();
+                        ds = (DataStorage)bf.Deserialize(stream);
+                    }
                 }
                 catch
                 {
@@ -87,10 +90,11 @@ namespace ORIS2
             {
                 try
                 {
-                    Stream stream = File.Open(loc + "Data.oris", FileMode.Create);
-                    BinaryFormatter bf = new BinaryFormatter();
-                    bf.Serialize(stream, ds);
-                    stream.Close();
+                    using (Stream stream = File.Open(loc + "Data.oris", FileMode.Create))
+                    {
+                        BinaryFormatter bf = new BinaryFormatter();
+                        bf.Serialize(stream, ds);
+                    }
                 }
                 catch
                 {

@@ -2,6 +2,8 @@ using System;
 using System.Collections;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
+using System.Security.Cryptography;
+using System.Text;
 
 
 namespace ORIS2
@@ -236,19 +238,20 @@ namespace ORIS2
         /// <summary>
         /// The key strings here must match the ones read back in the deserializing constructor
         /// exactly. The two program/website keys begin with a capital P, unlike their field names.
+        /// The Twitter tokens and the email password are stored encrypted for the current user.
         /// </summary>
         public void GetObjectData(SerializationInfo info, StreamingContext ctxt)
         {
             info.AddValue("profile_name", profile_name);
-            info.AddValue("twitter_token", twitter_token);
-            info.AddValue("twitter_tokenSecret", twitter_tokenSecret);
+            info.AddValue("twitter_token", Protect(twitter_token));
+            info.AddValue("twitter_tokenSecret", Protect(twitter_tokenSecret));
             info.AddValue("ProgramsWebsites_name", programsWebsites_name);
             info.AddValue("ProgramsWebsites_processLoc", programsWebsites_processLoc);
             info.AddValue("weather_zipCode", weather_zipCode);
             info.AddValue("weather_scale", weather_scale);
             info.AddValue("weather_style", weather_style);
             info.AddValue("email_username", email_username);
-            info.AddValue("email_password", email_password);
+            info.AddValue("email_password", Protect(email_password));
             info.AddValue("email_service", email_service);
             info.AddValue("email_autoUpdate", email_autoUpdate);
             info.AddValue("music_songs", music_songs);
@@ -277,8 +280,8 @@ namespace ORIS2
         public DataStorage(SerializationInfo info, StreamingContext ctxt)
         {
             profile_name = (string)info.GetValue("profile_name", typeof(string));
-            twitter_token = (string)info.GetValue("twitter_token", typeof (string));
-            twitter_tokenSecret = (string)info.GetValue("twitter_tokenSecret", typeof(string));
+            twitter_token = Unprotect((string)info.GetValue("twitter_token", typeof (string)));
+            twitter_tokenSecret = Unprotect((string)info.GetValue("twitter_tokenSecret", typeof(string)));
             // Uses the capitalised key written by GetObjectData, not the field name.
             programsWebsites_name = (ArrayList)info.GetValue("ProgramsWebsites_name", typeof(ArrayList));
             programsWebsites_processLoc = (ArrayList)info.GetValue("ProgramsWebsites_processLoc", typeof(ArrayList));
@@ -286,7 +289,7 @@ namespace ORIS2
             weather_scale = (WeatherScale)info.GetValue("weather_scale", typeof(WeatherScale));
             weather_style = (WeatherStyle)info.GetValue("weather_style", typeof(WeatherStyle));
             email_username = (string)info.GetValue("email_username", typeof(String));
-            email_password = (string)info.GetValue("email_password", typeof(String));
+            email_password = Unprotect((string)info.GetValue("email_password", typeof(String)));
             email_service = (EmailService)info.GetValue("email_service", typeof(EmailService));
             email_autoUpdate = (bool)info.GetValue("email_autoUpdate", typeof(bool));
             music_songs = (ArrayList)info.GetValue("music_songs", typeof(ArrayList));
@@ -304,6 +307,26 @@ namespace ORIS2
             alarm_dateTime = (ArrayList)info.GetValue("alarm_dateTime", typeof(ArrayList));
             alarm_text = (ArrayList)info.GetValue("alarm_text", typeof(ArrayList));
             alarm_extra = (ArrayList)info.GetValue("alarm_extra", typeof(ArrayList));
+        }
+
+        private static string Protect(string value)
+        {
+            return Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser));
+        }
+
+        /// <summary>
+        /// Files saved before encryption hold the value in clear text, which is returned as it is.
+        /// </summary>
+        private static string Unprotect(string value)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser));
+            }
+            catch
+            {
+                return value;
+            }
         }
     }
 }

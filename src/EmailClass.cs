@@ -172,9 +172,10 @@ namespace ORIS2
             {
                 emailNotify("You have no new emails");
                 SpeechSynthesis.Speak("You have no new emails");
-                // Starts polling every 5 s. Each call adds another Elapsed handler to the shared
-                // static timer, so handlers stack up over repeated checks.
+                // Starts polling every 5 s. The handler is removed before it is added, so repeated
+                // checks leave one Elapsed handler on the shared static timer.
                 _timer.Interval = 5000;
+                _timer.Elapsed -= new ElapsedEventHandler(_timer_Elapsed);
                 _timer.Elapsed += new ElapsedEventHandler(_timer_Elapsed);
                 _timer.Enabled = true;
                 AutoUpdate = false;
@@ -326,6 +327,7 @@ namespace ORIS2
             if (AutoUpdate == true)
             {
                 _timer.Interval = 5000;
+                _timer.Elapsed -= new ElapsedEventHandler(_timer_Elapsed);
                 _timer.Elapsed += new ElapsedEventHandler(_timer_Elapsed);
                 _timer.Enabled = true;
                 AutoUpdate = false;
@@ -443,6 +445,8 @@ namespace ORIS2
             client.Credentials = new System.Net.NetworkCredential(username, password);
 
             client.Send(mail);
+            mail.Dispose();
+            client.Dispose();
         }
     }
 }

@@ -57,7 +57,7 @@ namespace ORIS2
                 try
                 {
                     TagLib.File f = TagLib.File.Create(files[i].ToString());
-                    if (!songs.Contains(f.Tag.Title) && f.Tag.Title != null)
+                    if (f.Tag.Title != null)
                     {
                         string theTag = f.Tag.Title;
                         // Title cleanup: the title is cut at the first "(", "feat" (any case), "["
@@ -71,7 +71,8 @@ namespace ORIS2
                             theTag = theTag.Substring(0, (theTag.IndexOf("[")));
                         if (theTag.IndexOf("\"") != -1)
                             theTag = theTag.Substring(0, (theTag.IndexOf("\"")));
-                        songs.Add(theTag);
+                        if (!songs.Contains(theTag))
+                            songs.Add(theTag);
                     }
                     if (!artists.Contains(f.Tag.FirstAlbumArtist))
                         artists.Add(f.Tag.FirstAlbumArtist);
@@ -115,15 +116,18 @@ namespace ORIS2
                 {
                     TagLib.File f = TagLib.File.Create(files[i].ToString());
                     string theTag = f.Tag.Title;
-                    // Here the cut also drops the character before the marker, so "Song (Live)"
-                    // becomes "Song". That only matches the spoken text "Play Song Song". Titles
-                    // without a marker keep their full text.
+                    // The same cut as in indexing, then the spaces around it are dropped, so
+                    // "Song (Live)" becomes "Song" and matches the spoken text "Play Song Song".
+                    // Titles without a marker keep their full text.
                     if (theTag.IndexOf("(") != -1)
-                        theTag = theTag.Substring(0, (theTag.IndexOf("(") - 1));
+                        theTag = theTag.Substring(0, (theTag.IndexOf("(")));
                     if (theTag.ToLower().IndexOf("feat") != -1)
-                        theTag = theTag.Substring(0, (theTag.ToLower().IndexOf("feat") - 1));
+                        theTag = theTag.Substring(0, (theTag.ToLower().IndexOf("feat")));
                     if (theTag.IndexOf("[") != -1)
-                        theTag = theTag.Substring(0, (theTag.IndexOf("[") - 1));
+                        theTag = theTag.Substring(0, (theTag.IndexOf("[")));
+                    if (theTag.IndexOf("\"") != -1)
+                        theTag = theTag.Substring(0, (theTag.IndexOf("\"")));
+                    theTag = theTag.Trim();
 
                     // The first file whose cleaned title matches wins. Files that fail to read, or
                     // have no title, are skipped silently.

@@ -4,8 +4,8 @@ using System.Speech.Synthesis;
 namespace ORIS2
 {
     /// <summary>
-    /// Static helpers that each build a new synthesizer and speak synchronously, so every call
-    /// blocks the caller until speech ends.
+    /// Static helpers that each build a new synthesizer, speak synchronously and dispose it, so
+    /// every call blocks the caller until speech ends.
     /// </summary>
     class SpeechSynthesis
     {
@@ -20,17 +20,22 @@ namespace ORIS2
         {
             SpeechSynthesizer Speech = new SpeechSynthesizer();
             Speech.Speak(text);
+            Speech.Dispose();
         }
 
         /// <summary>
-        /// The speed is only range-checked against -10..10, the synthesizer's Rate range. It is
-        /// never applied, so speech runs at the default rate.
+        /// The speed is range-checked against -10..10, the synthesizer's Rate range, and applied
+        /// as its Rate.
         /// </summary>
         public static void Speak(String text, int speed)
         {
             SpeechSynthesizer Speech = new SpeechSynthesizer();
             if (speed >= -10 && speed <= 10)
+            {
+                Speech.Rate = speed;
                 Speech.Speak(text);
+                Speech.Dispose();
+            }
             else
                 throw new ArgumentOutOfRangeException();
         }
@@ -51,6 +56,7 @@ namespace ORIS2
                 TTS.Speak("See you later " + ds.profile_name);
             else if (answer == 3)
                 TTS.Speak("Good Bye " + ds.profile_name);
+            TTS.Dispose();
         }
 
         public static void GreetUser()
@@ -67,6 +73,7 @@ namespace ORIS2
                 TTS.Speak("Nice to see you again " + ds.profile_name);
             else if (answer == 3)
                 TTS.Speak("Hello " + ds.profile_name);
+            TTS.Dispose();
             // If no handler is attached, the event is null and this call throws
             // NullReferenceException.
             if (ds.email_autoUpdate == true)

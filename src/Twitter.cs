@@ -116,11 +116,18 @@ namespace ORIS2
                 if (t)
                 {
                     // The timeline is read through a new TwitterAPI instance, separate from the
-                    // one authenticated above.
-                    TwitterAPI _twitter = new TwitterAPI();
-                    System.Collections.Generic.List<TwitterVB2.TwitterStatus> s = _twitter.UserTimeline(user);
-                    // Only the first timeline entry is read and spoken.
-                    SpeechSynthesis.Speak("The last tweet of that user was as follows. " + s[0].Text);
+                    // one authenticated above. A failed call or an empty timeline shows the error.
+                    try
+                    {
+                        TwitterAPI _twitter = new TwitterAPI();
+                        System.Collections.Generic.List<TwitterVB2.TwitterStatus> s = _twitter.UserTimeline(user);
+                        // Only the first timeline entry is read and spoken.
+                        SpeechSynthesis.Speak("The last tweet of that user was as follows. " + s[0].Text);
+                    }
+                    catch
+                    {
+                        MessageBox.Show("There was an error. (Error: G001");
+                    }
                 }
                 else MessageBox.Show("There was an error. (Error: G001");
                     

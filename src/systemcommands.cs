@@ -156,8 +156,8 @@ namespace ORIS2
 
         public static void MyComputer()
         {
-            // GetFolderPath returns an empty string for MyComputer, which is a virtual folder.
-            System.Diagnostics.Process.Start(Environment.GetFolderPath(Environment.SpecialFolder.MyComputer));
+            // MyComputer is a virtual folder with no path, so the shell opens it by its class id.
+            System.Diagnostics.Process.Start("explorer.exe", "::{20D04FE0-3AEA-1069-A2D8-08002B30309D}");
         }
         [DllImport("winmm.dll")]
         private static extern int mciSendString(string command, StringBuilder buffer, int bufferSize, IntPtr hwndCallback);

@@ -457,8 +457,7 @@ namespace ORIS2
         public string Complex;
 
         /// <summary>
-        /// X is the write index for the day arrays. It is an instance field and is never reset, so
-        /// it keeps counting across calls.
+        /// X is the write index for the day arrays. Each fetch starts it again at 0.
         /// </summary>
         private int X;
 
@@ -508,8 +507,7 @@ namespace ORIS2
                 CurrentWindSpeedInKilometerPerHour = c.WindSpeedInKilometerPerHour.ToString();
                 CurrentVisibility = c.Visibility.ToString();
                 List<Weather> w = d.weather;
-                // A second call on the same instance starts at the old X value, so writing into
-                // the new two-element arrays throws once X is 2 or more.
+                X = 0;
                 foreach (Weather t in w)
                 {
                     Date[X] = t.Date.ToString();
@@ -596,15 +594,16 @@ namespace ORIS2
 
         /// <summary>
         /// This makes a blocking network request on the calling thread. Network, HTTP or XML errors
-        /// propagate to the caller, and the reader is not closed if Deserialize throws.
+        /// propagate to the caller, and the reader is closed either way.
         /// </summary>
         private static Data ProcessXMLRequestAndExtractData(string url)
         {
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(Data));
-            XmlReader xmlReader = XmlReader.Create(url);
-            Data data = (Data)xmlSerializer.Deserialize(xmlReader);
-            xmlReader.Close();
-            return data;
+            using (XmlReader xmlReader = XmlReader.Create(url))
+            {
+                Data data = (Data)xmlSerializer.Deserialize(xmlReader);
+                return data;
+            }
         }
     } // class weather
 }

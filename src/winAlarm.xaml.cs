@@ -75,6 +75,7 @@ namespace ORIS2
             for (int x = 1; x < 17; x++)
                 this.AlarmDeviceNum.Items.Add(x);
             this.AlarmMinute.SelectedIndex = d.Minute;
+            this.AlarmDeviceNum.SelectedIndex = 0;
             // "hh" gives the 12-hour clock, e.g. 14:05 gives "02" and index 1.
             string hi = d.ToString("hh");
             this.AlarmHour.SelectedIndex = Convert.ToInt32(hi) - 1;
@@ -100,7 +101,7 @@ namespace ORIS2
             if (result == true)
             {
                 location = dlg.FileName;
-                btnAlarmMusic.Content = "Music Selected!";
+                btnSelectMusic.Content = "Music Selected!";
             }
         }
         /// <summary>

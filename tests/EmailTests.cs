@@ -83,15 +83,21 @@ namespace ORIS2.Tests
             EmailClass.emailNotify += notify;
             try
             {
+                EmailClass email = new EmailClass();
                 string spoken = TestSupport.Output(() =>
                 {
-                    new EmailClass().Login();
+                    email.Login();
+                    email.Login();
                     server.Fill("Gus Hall <gus@example.com>", "New build");
                     arrived.WaitOne(20000);
                 });
 
                 Assert.Equal("New Message from gus@example.com. New build", notified);
                 Assert.Contains("You have 1 new emails", spoken);
+                // A repeated check leaves one poll handler on the timer.
+                Delegate polls = (Delegate)typeof(System.Timers.Timer)
+                    .GetField("onIntervalElapsed", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(timer);
+                Assert.Single(polls.GetInvocationList(), handler => handler.Target == email);
             }
             finally
             {

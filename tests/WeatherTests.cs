@@ -102,5 +102,15 @@ namespace ORIS2.Tests
         {
             Assert.Equal(expected, Speak(scale, WeatherStyle.simple, w => w.Tomorrow()));
         }
+
+        [Fact]
+        public void ASecondReportOnTheSameInstanceFetchesAgain()
+        {
+            Assert.EndsWith("Light rain.", Speak(WeatherScale.F, WeatherStyle.simple, w =>
+            {
+                w.Today();
+                w.Tomorrow();
+            }));
+        }
     }
 }

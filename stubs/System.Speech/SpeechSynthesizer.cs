@@ -10,5 +10,9 @@ namespace System.Speech.Synthesis
         {
             Console.WriteLine(textToSpeak);
         }
+
+        public void Dispose()
+        {
+        }
     }
 }
