@@ -60,9 +60,7 @@ namespace ORIS2
                             {
                                 Search.Find(txtInput.Text, searchEngine.Google);
                             }
-                            // The comparison to 0 relies on Bing being the zero value of
-                            // searchEngine.
-                            if (data.search_web == 0) // Bing
+                            if (data.search_web == searchEngine.Bing) // Bing
                             {
                                 Search.Find(txtInput.Text, searchEngine.Bing);
                             }

@@ -540,8 +540,8 @@ namespace ORIS2
             {
                 case WeatherScale.F:
 
-                    // Style 0 is the simple form. Any other style value gets the complex form.
-                    if (style == 0) //Simple
+                    // The simple style gets the short form. Any other style gets the complex form.
+                    if (style == WeatherStyle.simple) //Simple
                     {
                         SpeechSynthesis.Speak("The temperature is " + CurrentTempF + " degrees Fahrenheit." + " The current weather condition is " + CurrentWeatherDescription + ".");
                     }
@@ -554,7 +554,7 @@ namespace ORIS2
 
                 case WeatherScale.C:
 
-                    if (style == 0) // Simple
+                    if (style == WeatherStyle.simple) // Simple
                     {
                         SpeechSynthesis.Speak("The current temperature is " + CurrentTempC + " degrees Celsius." + " The current weather condition is " + CurrentWeatherDescription + ".");
                     }
