@@ -53,7 +53,6 @@ namespace ORIS2
         /// </summary>
         public void Login()
         {
-            IMAP_SequenceSet senuid = new IMAP_SequenceSet();
             DataControl dc = new DataControl();
             DataStorage ds = dc.LoadData();
             username = ds.email_username;
@@ -98,7 +97,6 @@ namespace ORIS2
 
                 m_pImap.SelectFolder("Inbox");
 
-                senuid.Parse("1:*");
                 // The array sizes in GetNewMessage come from this count, which holds all messages,
                 // not just unseen ones.
                 MessageCount = m_pImap.SelectedFolder.MessagesCount;

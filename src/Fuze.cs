@@ -9,7 +9,6 @@ using System.Speech.Synthesis;
 using System.Speech.Recognition;
 using Gma.UserActivityMonitor;
 using TagLib;
-using WMPLib;
 
 namespace ORIS2
 {
@@ -56,7 +55,7 @@ namespace ORIS2
             {
                 try
                 {
-                    TagLib.File f = TagLib.File.Create(files[i].ToString());
+                    TagLib.File f = TagLib.File.Create(files[i]);
                     if (f.Tag.Title != null)
                     {
                         string theTag = f.Tag.Title;
@@ -109,12 +108,11 @@ namespace ORIS2
 
         public void PlaySong(string songTitle)
         {
-            WindowsMediaPlayer Player = new WindowsMediaPlayer();
             for (int i = 0; i < files.Length; i++)
             {
                 try
                 {
-                    TagLib.File f = TagLib.File.Create(files[i].ToString());
+                    TagLib.File f = TagLib.File.Create(files[i]);
                     string theTag = f.Tag.Title;
                     // The same cut as in indexing, then the spaces around it are dropped, so
                     // "Song (Live)" becomes "Song" and matches the spoken text "Play Song Song".
@@ -148,10 +146,9 @@ namespace ORIS2
 
         public void PlaySong(int songIndex)
         {
-            WindowsMediaPlayer Player = new WindowsMediaPlayer();
             // songIndex indexes the file list, not the deduplicated songs list. An index out of
             // range throws to the caller.
-            TagLib.File f = TagLib.File.Create(files[songIndex].ToString());
+            TagLib.File f = TagLib.File.Create(files[songIndex]);
 
             onSongStart("Playing Song " + f.Tag.Title + " by " + f.Tag.FirstAlbumArtist);
             SpeechSynthesis.Speak("Playing Song " + f.Tag.Title + " by " + f.Tag.FirstAlbumArtist);

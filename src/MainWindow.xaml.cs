@@ -321,7 +321,7 @@ namespace ORIS2 {
 
             // An empty stored zip code leaves the button's previous content in place.
             if (myData.weather_zipCode != "") {
-                btnWeatherZipCode.Content = myData.weather_zipCode.ToString();
+                btnWeatherZipCode.Content = myData.weather_zipCode;
             }
 
             switch (myData.weather_scale) {

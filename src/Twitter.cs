@@ -36,9 +36,7 @@ namespace ORIS2
             // checked, so true here means only that the PIN was accepted.
             if (_TwitterAPI.ValidatePIN(pin))
             {
-                string OAuth_Token = _TwitterAPI.OAuth_Token;
-                string OAuth_TokenSecret = _TwitterAPI.OAuth_TokenSecret;
-                authorizeUser(OAuth_Token, OAuth_TokenSecret);
+                authorizeUser(_TwitterAPI.OAuth_Token, _TwitterAPI.OAuth_TokenSecret);
                 return true;
             }
             return false;
@@ -88,8 +86,7 @@ namespace ORIS2
 
         public object[] GetNewReplys()                  //Method for getting new replies
         {
-            object[] NewReplies = _TwitterAPI.Replies().ToArray();
-            return NewReplies;
+            return _TwitterAPI.Replies().ToArray();
         }
 
         /// <summary>
@@ -111,9 +108,7 @@ namespace ORIS2
                 DataControl dataControl = new DataControl();
                 DataStorage dataStorage = dataControl.LoadData();
                 Twitter twitter = new Twitter();
-                bool t = twitter.authorizeUser(dataStorage.twitter_token, dataStorage.twitter_tokenSecret);
-
-                if (t)
+                if (twitter.authorizeUser(dataStorage.twitter_token, dataStorage.twitter_tokenSecret))
                 {
                     // The timeline is read through a new TwitterAPI instance, separate from the
                     // one authenticated above. A failed call or an empty timeline shows the error.

@@ -32,8 +32,7 @@ namespace ORIS2
 
         private void btnDone_Click(object sender, RoutedEventArgs e)
         {
-            bool good = _Twitter.validatePin(txtCode.Text);
-            if (good)
+            if (_Twitter.validatePin(txtCode.Text))
             {
                 MessageBox.Show("Your twitter account has been successfully added! :)");
                 // The window is only hidden, not closed, before the token and secret are written

@@ -472,7 +472,7 @@ namespace ORIS2
             DataControl ctrl = new DataControl();
             DataStorage data = ctrl.LoadData();
 
-            string ZipCode = data.weather_zipCode.ToString();
+            string ZipCode = data.weather_zipCode;
 
             // The request asks for this many days and the arrays are sized to match. If the feed
             // returns more weather entries than this, the index runs past the array end and
@@ -497,7 +497,6 @@ namespace ORIS2
             // If the result is null, every field keeps its previous value or default.
             if (d != null)
             {
-                Request r = d.request;
                 CurrentCondition c = d.current_condition;
                 CurrentTempF = (c.TemperatureC * 9.0 / 5) + 32;
                 CurrentTempC = c.TemperatureC;
@@ -506,9 +505,8 @@ namespace ORIS2
                 CurrentWindSpeedInMilesPerHour = c.WindSpeedInMilesPerHour.ToString();
                 CurrentWindSpeedInKilometerPerHour = c.WindSpeedInKilometerPerHour.ToString();
                 CurrentVisibility = c.Visibility.ToString();
-                List<Weather> w = d.weather;
                 X = 0;
-                foreach (Weather t in w)
+                foreach (Weather t in d.weather)
                 {
                     Date[X] = t.Date.ToString();
                     MaxTempF[X] = t.MaximumTemperatureF;
@@ -601,8 +599,7 @@ namespace ORIS2
             XmlSerializer xmlSerializer = new XmlSerializer(typeof(Data));
             using (XmlReader xmlReader = XmlReader.Create(url))
             {
-                Data data = (Data)xmlSerializer.Deserialize(xmlReader);
-                return data;
+                return (Data)xmlSerializer.Deserialize(xmlReader);
             }
         }
     } // class weather
