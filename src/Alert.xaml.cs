@@ -74,14 +74,14 @@ namespace ORIS2
                     // Device codes have the form "<unit>:<state>" with unit 1 to 16. X10command
                     // takes a zero-based device index and sends index + 1, so "5:1" switches unit
                     // 5 on. A state other than ":0" or ":1", or a value with no colon, does nothing.
-                    int ii = data.IndexOf(":");
-                    switch (data.Substring(ii))
+                    int colon = data.IndexOf(":");
+                    switch (data.Substring(colon))
                     {
                         case ":0":
-                            X10.X10command(0, Convert.ToInt32(data.Substring(0, ii)) - 1, X10Command.Off);
+                            X10.X10command(0, Convert.ToInt32(data.Substring(0, colon)) - 1, X10Command.Off);
                             break;
                         case ":1":
-                            X10.X10command(0, Convert.ToInt32(data.Substring(0, ii)) - 1, X10Command.On);
+                            X10.X10command(0, Convert.ToInt32(data.Substring(0, colon)) - 1, X10Command.On);
                             break;
                     }
                 }

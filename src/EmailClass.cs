@@ -33,11 +33,10 @@ namespace ORIS2
         string[] header = new string[MessageCount];
         string[] flag2 = new string[MessageCount];
         string[] from = new string[MessageCount];
-        int z = 0, x = 0, w = 0, q = 1;
+        int bodyIndex = 0, messageIndex = 0, envelopeIndex = 0;
         List<string> _items = new List<string>();
         static Timer _timer = new Timer();
         static int MessageCount;
-        int g = 0;
         protected string sec;
         bool AutoUpdate = false;
         string username, password, SmtpAdress;
@@ -120,12 +119,12 @@ namespace ORIS2
                 uid = new int[MessageCount];
                 IMAP_Client_FetchHandler fh = new IMAP_Client_FetchHandler();
                 fh.NextMessage += fh_NextMessage;
-                // Fills uid in fetch order, so uid[k] is the UID of sequence number k+1. x must be
-                // 0 before this fetch.
+                // Fills uid in fetch order, so uid[k] is the UID of sequence number k+1.
+                // messageIndex must be 0 before this fetch.
                 fh.UID += delegate(object s, LumiSoft.Net.EventArgs<long> e)
                 {
-                    uid[x] = Convert.ToInt32(e.Value);
-                    x++;
+                    uid[messageIndex] = Convert.ToInt32(e.Value);
+                    messageIndex++;
                 };
 
                 IMAP_SequenceSet action = new IMAP_SequenceSet();
@@ -143,7 +142,7 @@ namespace ORIS2
             }
 
             ResetVar();
-            z = 1;
+            bodyIndex = 1;
             int i = 0;
 
             // Builds a comma-separated UID list for the fetch. For example, unseen sequence
@@ -224,13 +223,13 @@ namespace ORIS2
 
                         if (mail.BodyText != null)
                         {
-                            _body[z] = mail.BodyText;
-                            z++;
+                            _body[bodyIndex] = mail.BodyText;
+                            bodyIndex++;
                         }
                         else
                         {
-                            _body[z] = mail.BodyHtmlText;
-                            z++;
+                            _body[bodyIndex] = mail.BodyHtmlText;
+                            bodyIndex++;
                         }
                     };
                 };
@@ -261,18 +260,17 @@ namespace ORIS2
             catch
             {
             }
-            z = 1;
-            x = 0;
+            bodyIndex = 1;
+            messageIndex = 0;
             ReadMessage();
 
         }
 
         private void ResetVar()
         {
-            z = 0;
-            x = 0;
-            w = 0;
-            g = 0;
+            bodyIndex = 0;
+            messageIndex = 0;
+            envelopeIndex = 0;
         }
 
         private void ReadMessage()
@@ -308,15 +306,15 @@ namespace ORIS2
             Array.Reverse(_body);
 
             ResetVar();
-            x = 0;
+            messageIndex = 0;
             SpeechSynthesis.Speak("You have " + nomsg.Count() + " new emails");
             foreach (string s in header)
             {
-                // At most 11 messages are spoken, for x from 0 to 10.
-                SpeechSynthesis.Speak("Message " + (x + 1) + " From " + from[x] + " " + s);
-                if (x == 10)
+                // At most 11 messages are spoken, for messageIndex from 0 to 10.
+                SpeechSynthesis.Speak("Message " + (messageIndex + 1) + " From " + from[messageIndex] + " " + s);
+                if (messageIndex == 10)
                     break;
-                x++;
+                messageIndex++;
 
             }
             ResetVar();

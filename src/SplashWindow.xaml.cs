@@ -65,8 +65,8 @@ namespace ORIS2
             
             // The static flag is set before any handlers are attached.
             available = true;
-            Fuze.onSongStart += displayNotfiy;
-            TwitterWindow.onUpdated += displayNotfiy;
+            Fuze.onSongStart += displayNotify;
+            TwitterWindow.onUpdated += displayNotify;
             Twitter.updateTwitterStatusGUI += Twitter_updateTwitterStatusGUI;
             
             
@@ -78,7 +78,7 @@ namespace ORIS2
             SpeechRecognition.showSearch += SpeechRecognition_showSearch;
             SpeechRecognition.checkEmail += SpeechRecognition_checkEmail;
             MainWindow.checkEmail += SpeechRecognition_checkEmail;
-            EmailClass.emailNotify += displayNotfiy;
+            EmailClass.emailNotify += displayNotify;
             SpeechSynthesis.checkEmail += SpeechRecognition_checkEmail;
             DataControl.showWelcome += DataControl_showWelcome;
             Welcome.showCommandCenter += showCommandCenter;
@@ -101,19 +101,19 @@ namespace ORIS2
 
             
             //this uses a thread to start the voice rec-con engine while the rest of the application loads
-            Thread SplashStartingThreadThread = new Thread(StartSRE);
-            SplashStartingThreadThread.Start();
+            Thread speechEngineThread = new Thread(StartSRE);
+            speechEngineThread.Start();
 
 
         }
         #endregion
         void Alarm_setOffAlarm(string data, string message, object repeat, string name)
         {
-            setOffAlarm foo = new setOffAlarm(showAlarm);
+            setOffAlarm alarm = new setOffAlarm(showAlarm);
             // Dispatcher.Invoke blocks the alarm's calling thread until the Alert window has been
             // created and shown on the UI thread, because WPF windows must be created on the
             // dispatcher thread.
-            this.Dispatcher.Invoke(foo, data, message, repeat, name);
+            this.Dispatcher.Invoke(alarm, data, message, repeat, name);
             
         }
 
@@ -206,11 +206,11 @@ namespace ORIS2
         //using a thread to initalise the voice rec-con engine
         private void StartSRE()
         {
-            startSpeechEngine foo = new startSpeechEngine(this.SRE);
+            startSpeechEngine start = new startSpeechEngine(this.SRE);
             // SRE runs back on the UI thread through Dispatcher.Invoke, so this worker thread only
             // waits; the recognizer is created on the dispatcher thread and this window can be
             // hidden from there.
-            this.Dispatcher.Invoke(foo, null);
+            this.Dispatcher.Invoke(start, null);
             
         }
         private void SRE()
@@ -245,7 +245,7 @@ namespace ORIS2
         #region Notifications
 
         // Manages the notifications to the user from hte clock and other programs through the taskbar notification
-        private void displayNotfiy(string message)
+        private void displayNotify(string message)
         {
             notifyIcon n = new notifyIcon(showNotifyIcon);
             // Callers may be on background threads, so the balloon is built on the UI thread;
